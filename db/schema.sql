@@ -1,0 +1,19 @@
+CREATE TABLE IF NOT EXISTS tnote (
+  id BIGINT AUTO_INCREMENT PRIMARY KEY,
+  kind VARCHAR(50),
+  chart VARCHAR(50),
+  ymd CHAR(8),
+  user_id VARCHAR(50),
+  updated_at DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS tnote_item (
+  id BIGINT AUTO_INCREMENT PRIMARY KEY,
+  tnote_id BIGINT,
+  chart VARCHAR(50),
+  ymd CHAR(8),
+  kind VARCHAR(50),
+  page INT,
+  image BLOB,
+  updated_at DATETIME DEFAULT CURRENT_TIMESTAMP
+);
