@@ -94,24 +94,21 @@ namespace cspRepositories.Tests
         public void PagesAreDeletedByIdsByNoteAndByChartYmdKind()
         {
             var chart = NewChart();
-            var ymd = "20240101";
             var tnoteId = NewNoteId(chart, "A");
             var otherId = NewNoteId(chart, "B");
-            var accessor = new DapperAccessor(ConnectionString);
-            foreach (var (id, kind, page) in new[] { (tnoteId, "A", 1), (tnoteId, "A", 2), (tnoteId, "A", 3), (otherId, "B", 1), (otherId, "C", 2) })
-            {
-                accessor.DpExecute("INSERT INTO tnote_item (tnote_id, chart, ymd, kind, page) VALUES (@id, @chart, @ymd, @kind, @page)",
-                    new { id, chart, ymd, kind, page });
-            }
+            var keptId = NewNoteId(chart, "C");
+            _items.SaveAll(new[] { (tnoteId, 1), (tnoteId, 2), (tnoteId, 3), (otherId, 1), (otherId, 2), (keptId, 1) }
+                .Select(p => new TnoteItem { TnoteId = p.Item1, Page = p.Item2 }).ToList());
 
             var pages = _items.FindByTnoteId(tnoteId).ToList();
             _items.Delete(new[] { pages[0].Id, pages[1].Id });
             Assert.Equal(new[] { 3 }, _items.FindByTnoteId(tnoteId).Select(i => i.Page));
-            _items.Delete(chart, ymd, "B");
-            Assert.Equal(new[] { 2 }, _items.FindByTnoteId(otherId).Select(i => i.Page));
+            _items.Delete(chart, "20240101", "B");
+            Assert.Empty(_items.FindByTnoteId(otherId));
+            Assert.Single(_items.FindByTnoteId(tnoteId));
             _items.DeleteByTnoteId(tnoteId);
             Assert.Empty(_items.FindByTnoteId(tnoteId));
-            Assert.Single(_items.FindByTnoteId(otherId));
+            Assert.Single(_items.FindByTnoteId(keptId));
         }
 
 

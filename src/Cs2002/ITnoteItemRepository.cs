@@ -8,7 +8,7 @@ namespace cspRepositories.Cs2002
         void Delete(IEnumerable<long> deleteIds);
 
         /// <summary>
-        /// Matches items by chart, date and kind instead of by note id.
+        /// Deletes the items of the notes that match chart, date and kind.
         /// </summary>
         void Delete(string chart, string ymd, string kind);
 

@@ -30,12 +30,15 @@ WHERE id IN @deleteIds";
 
         public void Delete(string chart, string ymd, string kind)
         {
-            // Removes items by chart, date and kind columns of tnote_item, not through tnote_id.
+            // Removes the items of the notes that match chart, date and kind, through tnote_id.
             var sql = @"
 DELETE FROM tnote_item
+WHERE tnote_id IN (
+SELECT id FROM tnote
 WHERE chart = @chart
 AND ymd = @ymd
-AND kind = @kind";
+AND kind = @kind
+)";
             _accessor.DpExecute(sql, new
             {
                 chart, ymd, kind
